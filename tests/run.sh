@@ -9,8 +9,8 @@ out=$(mktemp)
 status=0
 xvfb-run -a mono "$packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" \
     tests/WF2KUtility.Tests/bin/Debug/net48/WF2KUtility.Tests.dll -parallel none | tee "$out" || status=$?
-summary=$(grep -o 'Total: [0-9]*, Errors: [0-9]*, Failed: [0-9]*, Skipped: [0-9]*' "$out" | tail -n 1 | tr -dc '0-9 ')
-read -r total errors failed skipped <<< "${summary:-0 1 0 0}"
+summary=$(grep -o 'Total: [0-9]*, Errors: [0-9]*, Failed: [0-9]*, Skipped: [0-9]*' "$out" | tail -n 1 | tr -dc '0-9 ' || true)
+read -r total errors failed skipped <<< "${summary:-1 1 0 0}"
 echo "$((total - errors - failed - skipped)) passed, $((errors + failed)) failed"
 rm -f "$out"
 exit $status
