@@ -97,10 +97,13 @@ namespace WF2015Sim
             byte[] request = new byte[300];
             try
             {
-                // One request per receive; the client pads its requests, so bytes past the length
-                // in the header are ignored.
-                while (s.Receive(request) >= 12)
+                // Requests are framed by the length in their header. A frame too short to hold a
+                // unit id, function code, address and count is malformed, and the link is dropped.
+                while (Read(s, request, 0, 6))
                 {
+                    int length = (request[4] << 8) | request[5];
+                    if (length < 6 || length > request.Length - 6 || !Read(s, request, 6, length))
+                        break;
                     s.Send(Answer(request));
                     Interlocked.Increment(ref Requests);
                 }
@@ -111,6 +114,15 @@ namespace WF2015Sim
             lock (sockets)
                 sockets.Remove(s);
             Interlocked.Decrement(ref Clients);
+        }
+
+        /// <summary>Reads exactly count bytes; false when the client closes the link first.</summary>
+        private static bool Read(Socket s, byte[] buffer, int offset, int count)
+        {
+            for (int n; count > 0; offset += n, count -= n)
+                if ((n = s.Receive(buffer, offset, count, SocketFlags.None)) == 0)
+                    return false;
+            return true;
         }
 
         private ushort[] InputRegisters()
