@@ -312,7 +312,7 @@ namespace WF2KUtility
         /// <summary>
         /// Builds a Modbus/TCP read request: six header bytes whose last byte is the PDU length of
         /// 6, followed by unit id, function code, start register and count, each two bytes
-        /// big-endian. The FC 3 branch sizes the buffer to exactly 12 bytes.
+        /// big-endian. Each branch sizes the buffer to exactly 12 bytes.
         /// </summary>
         private void SendModbusReqCMD(byte FC, byte RefNum, byte Count)
         {
@@ -353,6 +353,7 @@ namespace WF2KUtility
                     TempBuffer2[3] = Convert.ToByte(RefNum & 0xff);
                     TempBuffer2[4] = Convert.ToByte((Count >> 8) & 0xff);
                     TempBuffer2[5] = Convert.ToByte(Count & 0xff);
+                    TCPSoc.SendBufer = new byte[6 + 6];
                     Array.Copy(TempBuffer1, 0, TCPSoc.SendBufer, 0, 6);
                     Array.Copy(TempBuffer2, 0, TCPSoc.SendBufer, 6, 6);
                     try { TCPSoc.TcpSocket.Send(TCPSoc.SendBufer); }
@@ -702,6 +703,7 @@ namespace WF2KUtility
             else
             {
                 TempData1[0] = 0; TempData1[1] = 0; TempData1[2] = 0; TempData1[3] = 0; TempData1[4] = 0; TempData1[5] = iCMDLength;
+                TCPSoc.SendBufer = new byte[6 + iCMDLength];
                 Array.Copy(TempData1, 0, TCPSoc.SendBufer, 0, 6);
                 Array.Copy(TempData, 0, TCPSoc.SendBufer, 6, iCMDLength);
                 try { TCPSoc.TcpSocket.Send(TCPSoc.SendBufer); Result = 1; }
@@ -754,6 +756,7 @@ namespace WF2KUtility
             else
             {
                 TempData1[0] = 0; TempData1[1] = 0; TempData1[2] = 0; TempData1[3] = 0; TempData1[4] = 0; TempData1[5] = iCMDLength;
+                TCPSoc.SendBufer = new byte[6 + iCMDLength];
                 Array.Copy(TempData1, 0, TCPSoc.SendBufer, 0, 6);
                 Array.Copy(TempData, 0, TCPSoc.SendBufer, 6, iCMDLength);
                 try { TCPSoc.TcpSocket.Send(TCPSoc.SendBufer); Result = 1; }
@@ -793,6 +796,7 @@ namespace WF2KUtility
             else
             {
                 TempData1[0] = 0; TempData1[1] = 0; TempData1[2] = 0; TempData1[3] = 0; TempData1[4] = 0; TempData1[5] = iCMDLength;
+                TCPSoc.SendBufer = new byte[6 + iCMDLength];
                 Array.Copy(TempData1, 0, TCPSoc.SendBufer, 0, 6);
                 Array.Copy(TempData, 0, TCPSoc.SendBufer, 6, iCMDLength);
                 try { TCPSoc.TcpSocket.Send(TCPSoc.SendBufer); Result = 1; }
@@ -853,6 +857,7 @@ namespace WF2KUtility
             else
             {
                 TempData1[0] = 0; TempData1[1] = 0; TempData1[2] = 0; TempData1[3] = 0; TempData1[4] = 0; TempData1[5] = iCMDLength;
+                TCPSoc.SendBufer = new byte[6 + iCMDLength];
                 Array.Copy(TempData1, 0, TCPSoc.SendBufer, 0, 6);
                 Array.Copy(TempData, 0, TCPSoc.SendBufer, 6, iCMDLength);
                 try { TCPSoc.TcpSocket.Send(TCPSoc.SendBufer); Result = 1; }
@@ -928,6 +933,7 @@ namespace WF2KUtility
             else
             {
                 TempData1[0] = 0; TempData1[1] = 0; TempData1[2] = 0; TempData1[3] = 0; TempData1[4] = 0; TempData1[5] = iCMDLength;
+                TCPSoc.SendBufer = new byte[6 + iCMDLength];
                 Array.Copy(TempData1, 0, TCPSoc.SendBufer, 0, 6);
                 Array.Copy(TempData, 0, TCPSoc.SendBufer, 6, iCMDLength);
                 try { TCPSoc.TcpSocket.Send(TCPSoc.SendBufer); Result = 1; }
@@ -1034,6 +1040,7 @@ namespace WF2KUtility
             else
             {
                 TempData1[0] = 0; TempData1[1] = 0; TempData1[2] = 0; TempData1[3] = 0; TempData1[4] = 0; TempData1[5] = iCMDLength;
+                TCPSoc.SendBufer = new byte[6 + iCMDLength];
                 Array.Copy(TempData1, 0, TCPSoc.SendBufer, 0, 6);
                 Array.Copy(TempData, 0, TCPSoc.SendBufer, 6, iCMDLength);
                 try { TCPSoc.TcpSocket.Send(TCPSoc.SendBufer); Result = 1; }

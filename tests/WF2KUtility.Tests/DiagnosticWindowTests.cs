@@ -173,6 +173,10 @@ namespace WF2KUtility.Tests
             Assert.Equal("25.0000", Cell(0, 2));
             Assert.Equal("-12.3400", Cell(1, 2));
             Assert.Equal("0.0000", Cell(2, 2));
+            // Later polls keep the link: each request is sent at its own length, not padded.
+            sim.Raw[2] = 1000;
+            Assert.True(Pump(() => Cell(2, 2) == "10.0000"));
+            Assert.Equal(1, sim.Clients);
 
             Find<CheckBox>("chbxShowHex").Checked = true;
             Assert.True(Pump(() => Cell(0, 2) == "0x9C4"));
@@ -221,7 +225,9 @@ namespace WF2KUtility.Tests
         public void SetType_OneChannelThenAll()
         {
             StartModule();
-            OpenConnected();
+            Open();
+            // Right after the parameter read, before any value poll.
+            Assert.True(Pump(() => sim.Requests == 1 && Cell(2, 1) == Pt100_385_Narrow));
             SelectRow(2);
             SelectType(Pt100_385_600);
             Click("btnSetType");
