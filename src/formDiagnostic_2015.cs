@@ -811,9 +811,9 @@ namespace WF2KUtility
                     try
                     {
                         TCPSoc.TcpSocket.Receive(TCPSoc.ReceiveBufer);
-                        // Logs a failure only when both the unit id and the function code differ
-                        // from the expected values.
-                        if ((TCPSoc.ReceiveBufer[6] != DP.NetID[0]) && TCPSoc.ReceiveBufer[7] != 0x10)
+                        // Logs a failure when the unit id or the function code differs from the
+                        // expected values.
+                        if ((TCPSoc.ReceiveBufer[6] != DP.NetID[0]) || TCPSoc.ReceiveBufer[7] != 0x10)
                         {
                             PutMeesageToLog("Set CJC enable failure !");;
                         }
@@ -872,7 +872,7 @@ namespace WF2KUtility
                     try
                     {
                         TCPSoc.TcpSocket.Receive(TCPSoc.ReceiveBufer);
-                        if ((TCPSoc.ReceiveBufer[6] != DP.NetID[0]) && TCPSoc.ReceiveBufer[7] != 0x10)
+                        if ((TCPSoc.ReceiveBufer[6] != DP.NetID[0]) || TCPSoc.ReceiveBufer[7] != 0x10)
                         {
                             PutMeesageToLog("Set CJC offset failure !");;
                         }
