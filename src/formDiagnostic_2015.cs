@@ -1182,6 +1182,8 @@ namespace WF2KUtility
                                 {
                                     for (int iii = 0; iii < 6; iii++)
                                     {
+                                        // Each channel keeps its own count, as it was sent.
+                                        iCHOffset = Convert.ToInt32((Convert.ToSingle(numChOffset.Value) * 1) / PubFun.RTD_ENG_FORMAT_COEF[TYPE2NUM(DP.AI_CH_TypeCode[iii])]);
                                         DP.AI_CH_TC_OFS[iii, 0] = Convert.ToByte((iCHOffset >> 8) & 0xff);
                                         DP.AI_CH_TC_OFS[iii, 1] = Convert.ToByte((iCHOffset & 0xff));
                                     }
