@@ -90,6 +90,7 @@ namespace WF2015Sim
             }
             catch (SocketException) { }
             catch (ObjectDisposedException) { }
+            catch (InvalidOperationException) { }   // stopped before the first accept
         }
 
         private void Serve(Socket s)
