@@ -150,7 +150,7 @@ namespace WF2KUtility
         {
             byte index = 0;
 
-            byte AITotalTypeCode = (byte)0x12;
+            byte AITotalTypeCode = 0x12;
             byte[] AITypeCodeTbl = null;
             string[] szAITypeCode = null;
 
@@ -183,7 +183,7 @@ namespace WF2KUtility
             for (; index < m_byAITotalCh; index++)
             {
                 // Every channel starts as 0x20 until the first parameter read replaces it.
-                m_byAIChTypeCode[index] = (byte)0x20;
+                m_byAIChTypeCode[index] = 0x20;
             }
 
             //----init AI combobox
@@ -223,8 +223,8 @@ namespace WF2KUtility
                 for (int column = 0; column < MainForm.NUM_DATACOLUMN; column++)
                     item.SubItems.Add("");
 
-                item.SubItems[(byte)MainForm.IDX_COLUMN_TYPE].Text = m_TypeCodeStringTable[m_byAIChTypeCode[index]];
-                item.SubItems[(byte)MainForm.IDX_COLUMN_VALUE].Text = "*****";
+                item.SubItems[MainForm.IDX_COLUMN_TYPE].Text = m_TypeCodeStringTable[m_byAIChTypeCode[index]];
+                item.SubItems[MainForm.IDX_COLUMN_VALUE].Text = "*****";
 
                 lvChOverview.Items.Add(item);
             }
@@ -235,7 +235,7 @@ namespace WF2KUtility
 
             // Assigning a new value raises ValueChanged, which sets the poll timer interval to
             // match.
-            numPollInterval.Value = (decimal)1000;
+            numPollInterval.Value = 1000;
 
             this.timerConnect.Enabled = true;
 
@@ -434,7 +434,6 @@ namespace WF2KUtility
             // Only the first selected row is used. The type combo box is synced to that channel's
             // cached code.
             int[] iSelch = new int[1];
-            byte[] TempData = new byte[2];
             for (byte i = 0; i < lvChOverview.Items.Count; i++)
             {
                 if (lvChOverview.Items[i].Selected == true)
@@ -443,8 +442,6 @@ namespace WF2KUtility
                     iSelch[0] = i;
                     RefreshChSelectString(iSelch);
                     RefreshType(m_byAIChTypeCode[this.lvChOverview.SelectedIndices[0]]);
-                    TempData[0] = DP.AI_CH_TC_OFS[i, 1];
-                    TempData[1] = DP.AI_CH_TC_OFS[i, 0];
                     break;
                 }
 
@@ -499,8 +496,7 @@ namespace WF2KUtility
         private static bool GetBit(byte b, int bitNumber)
         {
             // For example, b = 0x05 with bitNumber 2 gives true.
-            bool isSet = (b & (1 << bitNumber)) == 0 ? false : true;
-            return isSet;
+            return (b & (1 << bitNumber)) != 0;
         }
 
         private void RefreshAIValue()
@@ -555,7 +551,7 @@ namespace WF2KUtility
                     // The value bytes are passed low byte first, then scaled by the coefficient
                     // for the channel's type. For example, raw 0x0096 (150) with a coefficient of
                     // 0.1 shows 15.0000.
-                    fAIValue[i] = (float)Convert.ToDecimal(PubFun.BAToInt16(AIValueBytes, 0)) * (float)PubFun.RTD_ENG_FORMAT_COEF[TYPE2NUM(DP.AI_CH_TypeCode[i])];
+                    fAIValue[i] = PubFun.BAToInt16(AIValueBytes, 0) * (float)PubFun.RTD_ENG_FORMAT_COEF[TYPE2NUM(DP.AI_CH_TypeCode[i])];
                     if (TCPSoc.bConnected == true)
                     {
                         sAIValue[i] = fAIValue[i].ToString("0.0000");
@@ -669,7 +665,7 @@ namespace WF2KUtility
                 TempData[2] = 0;
                 // Type-code registers start at 0x33, one per channel. The code goes in the low
                 // byte.
-                TempData[3] = Convert.ToByte(0x33 + (byte)SelectedCH);
+                TempData[3] = Convert.ToByte(0x33 + SelectedCH);
                 TempData[4] = 0;
                 TempData[5] = 1;
                 TempData[6] = 2;
@@ -1293,7 +1289,7 @@ namespace WF2KUtility
                 TempData[1] = 0x10;
                 TempData[2] = 0;
                 // Offset registers start at 0x50, one per channel. Channel 3 writes 0x53.
-                TempData[3] = Convert.ToByte(0x50 + (byte)SelectedCH);
+                TempData[3] = Convert.ToByte(0x50 + SelectedCH);
                 TempData[4] = 0;
                 TempData[5] = 1;
                 TempData[6] = 2;
