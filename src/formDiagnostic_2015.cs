@@ -1176,7 +1176,7 @@ namespace WF2KUtility
                                 }
                                 else
                                 {
-                                    for (int iii = 0; iii < 6; iii++)
+                                    for (int iii = 0; iii < m_byAITotalCh; iii++)
                                     {
                                         // Each channel keeps its own count, as it was sent.
                                         iCHOffset = Convert.ToInt32((Convert.ToSingle(numChOffset.Value) * 1) / PubFun.RTD_ENG_FORMAT_COEF[TYPE2NUM(DP.AI_CH_TypeCode[iii])]);
@@ -1310,7 +1310,7 @@ namespace WF2KUtility
                 TempData[4] = 0;
                 TempData[5] = 6;
                 TempData[6] = 12;
-                for (int ii = 0; ii < 6; ii++)
+                for (int ii = 0; ii < m_byAITotalCh; ii++)
                 {
                     // In all-channel mode each channel is scaled by its own coefficient, so the
                     // same entered value can give different raw counts.
