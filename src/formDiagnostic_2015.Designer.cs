@@ -34,7 +34,7 @@ namespace WF2KUtility
             this.label3 = new System.Windows.Forms.Label();
             this.txtRSSI = new System.Windows.Forms.TextBox();
             this.gbxSelCh = new System.Windows.Forms.GroupBox();
-            this.btnSetChCJCOffset = new System.Windows.Forms.Button();
+            this.btnSetChOffset = new System.Windows.Forms.Button();
             this.label1 = new System.Windows.Forms.Label();
             this.chbxSetAIAll = new System.Windows.Forms.CheckBox();
             this.btnSetType = new System.Windows.Forms.Button();
@@ -53,7 +53,7 @@ namespace WF2KUtility
             this.RSSI_ImgLEDList = new System.Windows.Forms.ImageList(this.components);
             this.DI_ImgLEDList = new System.Windows.Forms.ImageList(this.components);
             this.timerSetAO = new System.Windows.Forms.Timer(this.components);
-            this.labChCJCEnable = new System.Windows.Forms.Label();
+            this.labChOffset = new System.Windows.Forms.Label();
             this.numChOffset = new System.Windows.Forms.NumericUpDown();
             ((System.ComponentModel.ISupportInitialize)(this.numPollInterval)).BeginInit();
             this.panel1.SuspendLayout();
@@ -222,7 +222,7 @@ namespace WF2KUtility
             // 
             // gbxSelCh
             // 
-            this.gbxSelCh.Controls.Add(this.btnSetChCJCOffset);
+            this.gbxSelCh.Controls.Add(this.btnSetChOffset);
             this.gbxSelCh.Controls.Add(this.label1);
             this.gbxSelCh.Controls.Add(this.chbxSetAIAll);
             this.gbxSelCh.Controls.Add(this.btnSetType);
@@ -235,15 +235,15 @@ namespace WF2KUtility
             this.gbxSelCh.TabStop = false;
             this.gbxSelCh.Text = "Selected Channel";
             // 
-            // btnSetChCJCOffset
+            // btnSetChOffset
             // 
-            this.btnSetChCJCOffset.Location = new System.Drawing.Point(238, 62);
-            this.btnSetChCJCOffset.Name = "btnSetChCJCOffset";
-            this.btnSetChCJCOffset.Size = new System.Drawing.Size(55, 25);
-            this.btnSetChCJCOffset.TabIndex = 12;
-            this.btnSetChCJCOffset.Text = "Set";
-            this.btnSetChCJCOffset.UseVisualStyleBackColor = true;
-            this.btnSetChCJCOffset.Click += new System.EventHandler(this.btnSetChOffset_Click);
+            this.btnSetChOffset.Location = new System.Drawing.Point(238, 62);
+            this.btnSetChOffset.Name = "btnSetChOffset";
+            this.btnSetChOffset.Size = new System.Drawing.Size(55, 25);
+            this.btnSetChOffset.TabIndex = 12;
+            this.btnSetChOffset.Text = "Set";
+            this.btnSetChOffset.UseVisualStyleBackColor = true;
+            this.btnSetChOffset.Click += new System.EventHandler(this.btnSetChOffset_Click);
             // 
             // label1
             // 
@@ -401,14 +401,14 @@ namespace WF2KUtility
             // 
             this.timerSetAO.Interval = 2000;
             // 
-            // labChCJCEnable
+            // labChOffset
             // 
-            this.labChCJCEnable.AutoSize = true;
-            this.labChCJCEnable.Location = new System.Drawing.Point(355, 107);
-            this.labChCJCEnable.Name = "labChCJCEnable";
-            this.labChCJCEnable.Size = new System.Drawing.Size(35, 13);
-            this.labChCJCEnable.TabIndex = 10;
-            this.labChCJCEnable.Text = "Offset";
+            this.labChOffset.AutoSize = true;
+            this.labChOffset.Location = new System.Drawing.Point(355, 107);
+            this.labChOffset.Name = "labChOffset";
+            this.labChOffset.Size = new System.Drawing.Size(35, 13);
+            this.labChOffset.TabIndex = 10;
+            this.labChOffset.Text = "Offset";
             // 
             // numChOffset
             // 
@@ -438,7 +438,7 @@ namespace WF2KUtility
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(685, 375);
-            this.Controls.Add(this.labChCJCEnable);
+            this.Controls.Add(this.labChOffset);
             this.Controls.Add(this.numChOffset);
             this.Controls.Add(this.panel1);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.Fixed3D;
@@ -498,10 +498,10 @@ namespace WF2KUtility
         private System.Windows.Forms.ImageList DI_ImgLEDList;
         private System.Windows.Forms.Timer timerSetAO;
         private System.Windows.Forms.Label label1;
-        private System.Windows.Forms.Label labChCJCEnable;
+        private System.Windows.Forms.Label labChOffset;
         private System.Windows.Forms.NumericUpDown numChOffset;
         private System.Windows.Forms.Button btn_Exit;
         private System.Windows.Forms.Label label_ShowCnt;
-        private System.Windows.Forms.Button btnSetChCJCOffset;
+        private System.Windows.Forms.Button btnSetChOffset;
     }
 }

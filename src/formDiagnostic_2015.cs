@@ -423,10 +423,10 @@ namespace WF2KUtility
         {
             // Array.BinarySearch needs m_AISupportTypeCode sorted ascending. A code not in the
             // table gives a negative result and leaves the selection unchanged.
-            int DOWriteIdx = Array.BinarySearch(m_AISupportTypeCode, byTypeCode);
+            int iTypeCodeIdx = Array.BinarySearch(m_AISupportTypeCode, byTypeCode);
 
-            if (DOWriteIdx >= 0)
-                cbxAITypeCode.SelectedIndex = DOWriteIdx;
+            if (iTypeCodeIdx >= 0)
+                cbxAITypeCode.SelectedIndex = iTypeCodeIdx;
         }
 
         private void lvChOverview_SelectedIndexChanged(object sender, EventArgs e)

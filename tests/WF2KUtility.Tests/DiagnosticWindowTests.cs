@@ -254,14 +254,14 @@ namespace WF2KUtility.Tests
             OpenConnected();
             SelectRow(1);
             Find<NumericUpDown>("numChOffset").Value = -1.5m;
-            Click("btnSetChCJCOffset");
+            Click("btnSetChOffset");
             Assert.Equal(0xFF6A, sim.Holding[0x51]);
             Assert.Equal(0x504A, sim.Holding[0xFF]);
             Assert.True(Logged("Config Offset OK"));
 
             Find<CheckBox>("chbxSetAIAll").Checked = true;
             Find<NumericUpDown>("numChOffset").Value = 1.5m;
-            Click("btnSetChCJCOffset");
+            Click("btnSetChOffset");
             Assert.Equal(new ushort[] { 150, 150, 150, 15, 150, 150 }, sim.Holding.Skip(0x50).Take(6));
         }
 
@@ -379,7 +379,7 @@ namespace WF2KUtility.Tests
         {
             Open();
             Wait(300);
-            foreach (string setter in new[] { "btnSetType", "btnSetChCJCOffset", "btnSetDeviceSetting", "btnGetRSSI" })
+            foreach (string setter in new[] { "btnSetType", "btnSetChOffset", "btnSetDeviceSetting", "btnGetRSSI" })
                 Click(setter);
             Assert.Equal(4, LogLines().Count(line => line.EndsWith(" : Wi-Fi Disconnected !")));
         }
